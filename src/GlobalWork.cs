@@ -30,7 +30,7 @@ public class GlobalWork : MonoBehaviour {
 	public int USER_ML;								// ユーザlc
 	public int PARTICIPANTS;						// 参加者数
 
-	public int COCA_Z;								// 非公認ヒットカウンタ
+	public int SYVELIO_Z;							// 非公認ヒットカウンタ
 
 	public int RHYTHM_COUNT;						// 載ってゲーム実行回数
 	public int RHYTHM_SP_COUNT;						// スペシャル実行回数

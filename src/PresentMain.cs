@@ -131,8 +131,8 @@ public class PresentMain : MonoBehaviour {
 	public void GoGetParkG () {
 		GameObject gwg = GameObject.Find("GlobalWork");
 		GlobalWork gw = gwg.GetComponent<GlobalWork>();
-		// Nothing happens when COCA_Z is zero or negative.
-		if (gw.COCA_Z > 0) {
+		// Nothing happens when SYVELIO_Z is zero or negative.
+		if (gw.SYVELIO_Z > 0) {
 			StartCoroutine(GetStatus.changeZero());
 			getParkG = true;
 		}
@@ -153,11 +153,11 @@ public class PresentMain : MonoBehaviour {
 			preD6.isEnable = true;
 		} else {
 			preD3.isEnable = true;
-			mili.Score = gw.COCA_Z;
-			// The displayed value is COCA_Z times Cokaz2Parkg; with the default of 1 and COCA_Z 7
+			mili.Score = gw.SYVELIO_Z;
+			// The displayed value is SYVELIO_Z times Cokaz2Parkg; with the default of 1 and SYVELIO_Z 7
 			// it shows 7.
-			park.Score = gw.COCA_Z * Cokaz2Parkg;
-			park2.Score = gw.COCA_Z * Cokaz2Parkg;
+			park.Score = gw.SYVELIO_Z * Cokaz2Parkg;
+			park2.Score = gw.SYVELIO_Z * Cokaz2Parkg;
 		}
 	}
 	

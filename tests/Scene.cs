@@ -1,0 +1,114 @@
+// The shared scene helper: boots the game as it joins itself (a "GlobalWork" object, StartScene loaded), makes
+// the objects a scene would hold, sets the phone's state for the native plugin stand-ins, and runs the server
+// stand-in on a free loopback port.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Scene
+{
+    [DllImport("libc")] static extern int setenv(string name, string value, int overwrite);
+    [DllImport("libc")] static extern int unsetenv(string name);
+
+    static readonly string log = Path.Combine(Path.GetTempPath(), "ccz-" + Environment.ProcessId + ".log");
+    public static readonly int Port = FreePort();
+    public static readonly GameServer Server = StartServer();
+    public const string Pin = "7070";
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static GameServer StartServer()
+    {
+        var s = new GameServer(Port, Pin, "4242", "tester");
+        s.Start();
+        Twitter.API.BaseURL = "http://127.0.0.1:" + Port;
+        return s;
+    }
+
+    /// <summary>The phone's state for the native stand-ins (null clears it).</summary>
+    public static void Env(string name, string value)
+    {
+        if (value == null) unsetenv(name); else setenv(name, value, 1);
+    }
+
+    /// <summary>Lines the native stand-ins printed since the boot.</summary>
+    public static string[] Printed() => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+
+    /// <summary>A fresh engine and phone, then the boot object's first frame: GlobalWork started, StartScene loaded.</summary>
+    public static GlobalWork Boot(Action<GlobalWork> before = null)
+    {
+        EngineHost.Reset();
+        foreach (var name in new[] { "CCZ_OFFLINE", "CCZ_CONFIRM", "CCZ_OS_VER", "CCZ_BUMP_PEERS", "TWITTER_PIN" }) Env(name, null);
+        Env("CCZ_LOG", log);
+        File.WriteAllText(log, "");
+        Facebook.User = null;
+        GetStatus.runnable = applyApp.runnable = false;
+        bumpControl.connectCount = 0;
+        PlistMain.PlayListStart = 0;
+        resultMain.reslutFirst = false;
+        TwitterControl.returnScene = string.Empty;
+        var gw = EngineHost.Make("GlobalWork").AddComponent<GlobalWork>();
+        before?.Invoke(gw);
+        EngineHost.Step();
+        gw.HOST = "127.0.0.1:" + Port;
+        return gw;
+    }
+
+    public static T Add<T>(string name = null) where T : Component, new() => EngineHost.Make(name ?? typeof(T).Name).AddComponent<T>();
+
+    /// <summary>A component on a prefab: an asset to be instantiated, not in the scene.</summary>
+    public static T Prefab<T>(string name = null) where T : Component, new() => EngineHost.Prefab(name ?? typeof(T).Name).AddComponent<T>();
+
+    /// <summary>The digit prefab that the number displays instantiate.</summary>
+    public static GameObject DigitPrefab()
+    {
+        var p = EngineHost.Prefab("digit");
+        p.AddComponent<SimpleSprite>();
+        p.AddComponent<Number33>();
+        return p;
+    }
+
+    public static T Display<T>() where T : Component, new()
+    {
+        var d = Add<T>();
+        typeof(T).GetField("numPref").SetValue(d, typeof(T).GetField("numPref").FieldType == typeof(Number33)
+            ? DigitPrefab().GetComponent<Number33>() : DigitPrefab());
+        return d;
+    }
+
+    /// <summary>What a number display shows, highest cell first: digits, ',' for a separator cell, ' ' for a blank.</summary>
+    public static string Shown(object display)
+    {
+        var t = display.GetType();
+        var f = t.GetField("numb", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        var cells = f != null ? (Number33[])f.GetValue(display)
+            : Enumerable.Range(0, 4).Select(i => t.GetField("num" + i, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                .Where(x => x != null).Select(x => (Number33)x.GetValue(display)).ToArray();
+        return new string(cells.Reverse().Select(c =>
+        {
+            var s = c.GetComponent<SimpleSprite>();
+            return s.pixelWidth == 0 ? ' ' : s.lowerLeftX == 300 ? ',' : (char)('0' + s.lowerLeftX / 30);
+        }).ToArray());
+    }
+
+    public static AudioClip Clip(float seconds) => new AudioClip { length = seconds };
+
+    /// <summary>Steps until no request of GetStatus or applyApp is running (the server answers).</summary>
+    public static void Settle()
+    {
+        if (!EngineHost.RunUntil(() => !GetStatus.runnable && !applyApp.runnable)) throw new TimeoutException("request still running");
+    }
+}
