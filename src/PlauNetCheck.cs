@@ -3,5 +3,6 @@ using UnityEngine;
 public class PlauNetCheck : MonoBehaviour {
 	
 	void Awake() {
+		AlertWin.netConnectCheckPlayMode();
         }
 }

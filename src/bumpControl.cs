@@ -37,6 +37,7 @@ public class bumpControl:MonoBehaviour{
 	}
 	
 	public void BumpStop(){
+		_BumpStop();
 	}
 	
 	public static string DeleRecv = string.Empty;

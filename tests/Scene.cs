@@ -51,6 +51,7 @@ public static class Scene
     public static GlobalWork Boot(Action<GlobalWork> before = null)
     {
         EngineHost.Reset();
+        PlayerPrefs.DeleteAll();
         foreach (var name in new[] { "CCZ_OFFLINE", "CCZ_CONFIRM", "CCZ_OS_VER", "CCZ_BUMP_PEERS", "TWITTER_PIN" }) Env(name, null);
         Env("CCZ_LOG", log);
         File.WriteAllText(log, "");
