@@ -42,6 +42,7 @@ public class HomeWin : MonoBehaviour
 
 	public void TVWinOpen()
 	{
+		TVWin.isEnable = true;
 	}
 
 	public void winClose()

@@ -45,6 +45,7 @@ public class PairingTests
         EngineHost.Step();
         Assert.Equal("TitleScene", EngineHost.LoadedLevel);
         Assert.True(EngineHost.RunUntil(() => gui.loadIcon.renderer.material.mainTexture != null));
+        EngineHost.Step(10);
         gui.gameObject.SendMessage("NextScene");
         EngineHost.Step();
         Assert.Equal("rhythmTutoScene", EngineHost.LoadedLevel);

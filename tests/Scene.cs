@@ -82,12 +82,39 @@ public static class Scene
         return p;
     }
 
-    public static T Display<T>() where T : Component, new()
+    public static T Display<T>() where T : Component, new() => (T)Digits(Add<T>());
+
+    static object Digits(object display)
     {
-        var d = Add<T>();
-        typeof(T).GetField("numPref").SetValue(d, typeof(T).GetField("numPref").FieldType == typeof(Number33)
-            ? DigitPrefab().GetComponent<Number33>() : DigitPrefab());
-        return d;
+        var f = display.GetType().GetField("numPref");
+        if (f != null) f.SetValue(display, f.FieldType == typeof(Number33) ? DigitPrefab().GetComponent<Number33>() : DigitPrefab());
+        return display;
+    }
+
+    /// <summary>A screen's script on an object with an AudioSource, its controls, displays and objects made as its scene holds them.</summary>
+    public static T Build<T>() where T : Component, new()
+    {
+        var c = Add<T>();
+        c.gameObject.AddComponent<AudioSource>();
+        Fill(c, 2);
+        return c;
+    }
+
+    static void Fill(object target, int depth)
+    {
+        foreach (var f in target.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+        {
+            if (f.IsInitOnly || f.GetValue(target) != null) continue;
+            if (f.FieldType == typeof(AudioClip)) f.SetValue(target, Clip(1));
+            if (f.FieldType != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)) continue;
+            var go = EngineHost.Make(f.Name);
+            go.AddComponent<Renderer>();
+            go.AddComponent<AudioSource>();
+            if (f.FieldType == typeof(GameObject)) { f.SetValue(target, go); continue; }
+            var c = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType).Invoke(go, null);
+            f.SetValue(target, Digits(c));
+            if (depth > 0 && f.FieldType.Assembly == typeof(GlobalWork).Assembly) Fill(c, depth - 1);
+        }
     }
 
     /// <summary>What a number display shows, highest cell first: digits, ',' for a separator cell, ' ' for a blank.</summary>

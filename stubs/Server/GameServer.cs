@@ -39,6 +39,8 @@ public class GameServer
     long total;
     int issued;
 
+    /// <summary>The game server's calls, in order of arrival.</summary>
+    public readonly List<string> Calls = new();
     /// <summary>Statuses posted to the Twitter stand-in, and the sessions ended there.</summary>
     public readonly List<string> Statuses = new();
     public int EndedSessions;
@@ -109,6 +111,7 @@ public class GameServer
 
     string Game(string call, System.Collections.Specialized.NameValueCollection q)
     {
+        Calls.Add(call);
         if (call == "applyApp")
         {
             var p = new Player { Zid = "Z" + (players.Count + 1).ToString("D6"), Nickname = q["nickname"], IconUrl = q["icon_url"], Gaid = q["gaid"] };
