@@ -181,6 +181,8 @@ public class TwitterControl : MonoBehaviour
 
 	public void PinSend(string m_PIN)
 	{
+		AlertWin.indicatorMake();
+		GetAccessToken(m_PIN);
 	}
 
 	/// <summary>
