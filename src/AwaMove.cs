@@ -65,9 +65,7 @@ public class AwaMove : MonoBehaviour {
 				setAlpha(0.12f * mCount);
 			} else if (mCount >= AwaLife + 5) {
 				if (mCount < (10 + AwaLife + 5)) {
-					// The fade-out formula omits the +5 offset used in the condition above, so it
-					// begins at 0.3 alpha, not 0.6.
-					setAlpha(0.06f * (10 + AwaLife - mCount));
+					setAlpha(0.06f * (10 + AwaLife + 5 - mCount));
 				} else {
 					Destroy(gameObject);
 				}

@@ -13,7 +13,7 @@ public class BottomAjust : MonoBehaviour {
 		} else {
 			pos.y = -400.0f;
 		}
-
+		transform.position = pos;
 	}
 	
 	// Update is called once per frame

@@ -110,6 +110,8 @@ public static class Scene
             var go = EngineHost.Make(f.Name);
             go.AddComponent<Renderer>();
             go.AddComponent<AudioSource>();
+            go.AddComponent<PackedSprite>();
+            go.AddComponent<SimpleSprite>();
             if (f.FieldType == typeof(GameObject)) { f.SetValue(target, go); continue; }
             var c = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType).Invoke(go, null);
             f.SetValue(target, Digits(c));

@@ -107,7 +107,7 @@ public class StartTests
     }
 
     [Fact]
-    public void CameraAjust_SizesPerPlatformAndClosesTheIndicator()
+    public void CameraAndBottomBar_FitThePlatform_IndicatorCloses()
     {
         foreach (var (platform, w, h, size) in new[] {
             (RuntimePlatform.IPhonePlayer, 640, 960, 360f), (RuntimePlatform.Android, 480, 854, 420f),
@@ -118,9 +118,11 @@ public class StartTests
             Screen.width = w; Screen.height = h;
             var cam = Scene.Add<Camera>();
             Scene.Add<CameraAjust>();
+            var bottom = Scene.Add<BottomAjust>();
             gw.network_count = 1;
             EngineHost.Step(4);
             Assert.Equal(size, cam.orthographicSize);
+            Assert.Equal(platform == RuntimePlatform.IPhonePlayer ? -360f : -400f, bottom.transform.position.y);
             Assert.DoesNotContain("indicator close", Scene.Printed());
             EngineHost.Step();
             Assert.Single(Scene.Printed(), "indicator close");

@@ -74,6 +74,9 @@ namespace UnityEngine
         /// <summary>An asset not in the scene, to be instantiated: never found, updated or awoken.</summary>
         public static GameObject Prefab(string name) => new GameObject(name, true);
 
+        /// <summary>Every component of the type on the live objects of the scene.</summary>
+        public static T[] Components<T>() => objects.Where(o => !o.prefab && !o.destroyed).SelectMany(o => o.components.OfType<T>()).ToArray();
+
         public static void Touch(float x, float y)
         {
             Input.mousePosition = new Vector3(x, y);
