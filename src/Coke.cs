@@ -45,6 +45,7 @@ public class Coke : MonoBehaviour {
 			GameObject go = Instantiate(awa,new Vector3(0.0f, -124.0f, -1.0f), Quaternion.identity) as GameObject;
 			go.transform.parent = this.transform;
 			go.transform.localPosition = new Vector3((Random.value * 480.0f) - 240.0f, (Random.value * -240.0f) - 80.0f, -1.0f);
+			awaCount++;
 		}
 	}
 	

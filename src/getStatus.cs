@@ -474,7 +474,7 @@ public class GetStatus : MonoBehaviour {
                     }else if(game_id==5){
                         int.TryParse(node_data.GetValue("count>0>_text"),out gw.GUITAR_COUNT);
                     }else if(game_id==8){
-                        int.TryParse(node_data.GetValue("count>0>_text"),out gw.GUITAR_COUNT);
+                        int.TryParse(node_data.GetValue("count>0>_text"),out gw.GUITAR_AR_COUNT);
                     }else if(game_id==9){
                         int.TryParse(node_data.GetValue("count>0>_text"),out gw.KANPAI_COUNT);
                     }

@@ -61,7 +61,18 @@ public class ResultTests
         EngineHost.Step(2);
         Assert.True(coke.audio.isPlaying && coke.drinkStart);
         Assert.Equal(328.2f, coke.transform.position.y, 3);
-        Assert.True(EngineHost.RunUntil(() => coke.drinkEnd));
+        int most = 0;
+        for (int frame = 0; frame < 200; frame++)
+        {
+            EngineHost.Step();
+            int live = coke.transform.GetComponentsInChildren<AwaMove2>().Length;
+            Assert.Equal(live, coke.awaCount);
+            most = System.Math.Max(most, live);
+        }
+        Assert.True(coke.drinkEnd);
+        Assert.Equal(coke.awaMax, most);
+        coke.enabled = false;
+        Assert.True(EngineHost.RunUntil(() => coke.awaCount == 0));
         Assert.Equal(0f, coke.okBtn.transform.position.x);
 
         int loads = 0;

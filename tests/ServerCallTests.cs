@@ -135,6 +135,7 @@ public class ServerCallTests
         Assert.Equal("", gw.LOCATION);
         Assert.Equal(110, gw.SYVELIO_Z);
         Assert.Equal(10, gw.GUITAR_AR_HISCORE);
+        Assert.Equal((0, 1), (gw.GUITAR_COUNT, gw.GUITAR_AR_COUNT));
 
         var other = Registered("second");
         other.LOCATION = place;
