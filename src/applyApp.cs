@@ -43,7 +43,7 @@ public class applyApp : MonoBehaviour
 				
 				XMLNode node_data = node.GetNode("data>0");
 				
-				string respons = node_data.GetValue("response_code>0>_text");
+				string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
 				
 				print("server resp. " + respons);
 				// Response code "0" means success; only then is ZID taken and persisted.

@@ -29,7 +29,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.NEXT_ML = int.Parse(node_data.GetValue("next_ml>0>_text"));
@@ -77,7 +77,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.NEXT_ML = int.Parse(node_data.GetValue("next_ml>0>_text"));
@@ -114,7 +114,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -143,7 +143,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -172,7 +172,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -201,7 +201,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -230,7 +230,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -259,7 +259,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -301,7 +301,7 @@ public class GetStatus : MonoBehaviour {
                     XMLParser parser = new XMLParser();
                     XMLNode node = parser.Parse(www.text);
                     XMLNode node_data = node.GetNode("data>0");
-                    string respons = node_data.GetValue("response_code>0>_text");
+                    string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                     print("server resp. "+respons);
                     if(respons.CompareTo("0")==0){
                         gw.SaveDataSave();
@@ -345,7 +345,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -404,6 +404,7 @@ public class GetStatus : MonoBehaviour {
         GameObject gwg = GameObject.Find("GlobalWork");
         GlobalWork gw = gwg.GetComponent<GlobalWork>();
 		
+        gw.network_count++;
         runnable = true;
         if(game_id !=10)
             gw.PLAY_COUNT++;
@@ -437,7 +438,6 @@ public class GetStatus : MonoBehaviour {
         gw.SaveDataSave();
         // ネットワーク通信できるか調べる
         if (AlertWin.netConnectCheck(true) == true && gw.ZID.CompareTo(string.Empty)!=0) {
-            gw.network_count=1;
             AlertWin.indicatorMake();
             print("ZID = "+gw.ZID);
             string wwwurl=string.Empty;
@@ -462,7 +462,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_z>0>_text"));
@@ -525,7 +525,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_g>0>_text"));
@@ -569,7 +569,7 @@ public class GetStatus : MonoBehaviour {
                 XMLParser parser = new XMLParser();
                 XMLNode node = parser.Parse(www.text);
                 XMLNode node_data = node.GetNode("data>0");
-                string respons = node_data.GetValue("response_code>0>_text");
+                string respons = (node_data ?? new XMLNode()).GetValue("response_code>0>_text") ?? string.Empty;
                 print("server resp. "+respons);
                 if(respons.CompareTo("0")==0){
                     gw.CP_ICON_URL = node_data.GetValue("icon_url>0>_text");

@@ -141,4 +141,23 @@ public static class Scene
     {
         if (!EngineHost.RunUntil(() => !GetStatus.runnable && !applyApp.runnable)) throw new TimeoutException("request still running");
     }
+
+    /// <summary>A host on a free loopback port that answers every request with the body, status 200.</summary>
+    public static string Answering(string body)
+    {
+        var listener = new HttpListener();
+        int port = FreePort();
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            while (true)
+            {
+                var context = listener.GetContext();
+                context.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes(body));
+                context.Response.Close();
+            }
+        });
+        return "127.0.0.1:" + port;
+    }
 }

@@ -75,6 +75,12 @@ public class ServerCallTests
         Assert.True(gw.NET_ERROR);
         Assert.Contains("404", LastAlert());
 
+        gw.HOST = Scene.Answering("<result/>");
+        btn.gameObject.SendMessage("PushButton");
+        Scene.Settle();
+        EngineHost.Step();
+        Assert.Equal((true, 0), (gw.NET_ERROR, gw.network_count));
+
         gw.HOST = host;
         btn.gameObject.SendMessage("PushButton");
         Assert.True(EngineHost.RunUntil(() => EngineHost.LoadedLevel == "PlayListScene"));
@@ -176,5 +182,10 @@ public class ServerCallTests
         Assert.True(known.NET_ERROR);
         Assert.StartsWith("alert 通信に失敗しました。: 404", LastAlert());
         Assert.Equal(0, known.network_count);
+
+        known.HOST = Scene.Answering("<result/>");
+        known.NET_ERROR = false;
+        Run(GetStatus.getStatus());
+        Assert.Equal((true, 0), (known.NET_ERROR, known.network_count));
     }
 }
