@@ -106,7 +106,7 @@ public class ProMain : MonoBehaviour {
 			case 2:
 				// A response with no id is handled as an authorize error.
 				Hashtable myProfile = MiniJsonExtensions.hashtableFromJson(msg);
-				gw.FB_USER_ID = myProfile["id"] as string;
+				gw.FB_USER_ID = myProfile["id"] as string ?? string.Empty;
 				if (!string.IsNullOrEmpty(gw.FB_USER_ID)) {
 					print("facebook id = " + gw.FB_USER_ID);
 					gw.NICKNAME = myProfile["first_name"] as string;
@@ -123,6 +123,7 @@ public class ProMain : MonoBehaviour {
 					print("facebook error");
 					faceBookMode = 0;
 					AlertWin.alertWin("Facebook", "Authorize Error");
+					gw.FB_ACCESS_TOKEN = string.Empty;
 					gc_wait = 20;
 				}
 				break;

@@ -205,7 +205,7 @@ public class SettingMain : MonoBehaviour {
 			// nickname.
 			Hashtable dict = MiniJsonExtensions.hashtableFromJson(msg);
 
-			g_work.FB_USER_ID = dict["id"] as string;
+			g_work.FB_USER_ID = dict["id"] as string ?? string.Empty;
 			// A reply with no id is treated as a failed link and resets everything, the same as a
 			// failed authorize.
 			if(g_work.FB_USER_ID.CompareTo(string.Empty) != 0 ) {
@@ -232,6 +232,7 @@ public class SettingMain : MonoBehaviour {
 				AlertWin.alertWin("Facebook","Authorize Error");
 				btnfb.SetToggleState(0);
 				g_work.SNSSETTING = 0;
+				g_work.FB_ACCESS_TOKEN = string.Empty;
 
 				gc_wait = 20;
 			}

@@ -112,6 +112,13 @@ public class ProfileTests
         Assert.Equal(cancels + 1, Scene.Printed().Count(l => l == "notif cancel"));
         Assert.Equal((0, 1, 0, 0), (gw.NOTIF_1H, gw.NOTIF_30M, gw.NOTIF_5M, gw.NOTIF_1M));
 
+        Facebook.User = new() { ["first_name"] = "Hana" };
+        s.btnfb.SetToggleState(1);
+        s.gameObject.SendMessage("fbChange");
+        EngineHost.Step(6);
+        Assert.Contains("alert Facebook: Authorize Error", Scene.Printed());
+        Assert.Equal(("", 0), (gw.FB_USER_ID, gw.SNSSETTING));
+
         SignIn();
         TwitterControl.TWITTER_USER_ID = "tw";
         s.btnfb.SetToggleState(1);
