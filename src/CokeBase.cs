@@ -96,7 +96,7 @@ public class CokeBase : MonoBehaviour {
 			ck = 1.0f - (ck - 1.0f);
 		}
 		if (ck < -1.0f) {
-			ck = -1.0f + (ck + 1.0f);
+			ck = -1.0f - (ck + 1.0f);
 		}
 		float chgSlide = angl2slide * ck;
 		return chgSlide;

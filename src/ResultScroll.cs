@@ -30,7 +30,7 @@ public class ResultScroll : MonoBehaviour {
 				Scrool_y = ScrolPos + StartPos - Input.mousePosition.y;
 				// A drag of more than 4 units blocks button input, so scrolling does not press the
 				// buttons under it.
-				if(Mathf.Abs(Scrool_y) > 4) uIManager.blockInput = true;
+				if(Mathf.Abs(Scrool_y - ScrolPos) > 4) uIManager.blockInput = true;
 				if(Scrool_y > 0) Scrool_y = 0;
 				if(Scrool_y < Scrool_max) Scrool_y = Scrool_max;
 				Vector3 pos = transform.position;

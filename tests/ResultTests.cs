@@ -81,6 +81,16 @@ public class ResultTests
         drink.GoNext();
         EngineHost.Step(3);
         Assert.Equal(("resultScene", 1), (EngineHost.LoadedLevel, loads));
+
+        Scene.Boot();
+        Application.platform = RuntimePlatform.Android;
+        var tilted = Scene.Build<CokeBase>();
+        foreach (var (y, x) in new[] { (-0.5f, -20f), (0.5f, 20f) })
+        {
+            Input.acceleration = new Vector3(0.5f, y, 0);
+            EngineHost.Step(5);
+            Assert.Equal(x, tilted.transform.position.x, 3);
+        }
     }
 
     [Fact]
@@ -165,6 +175,9 @@ public class ResultTests
         EngineHost.Step(30);
         Assert.True(scroll.uIManager.blockInput);
         EngineHost.Step();
+        Assert.False(scroll.uIManager.blockInput);
+        EngineHost.Touch(0, 100);
+        EngineHost.Step(2);
         Assert.False(scroll.uIManager.blockInput);
     }
 }
