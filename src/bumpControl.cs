@@ -93,7 +93,10 @@ public class bumpControl:MonoBehaviour{
 						bumpReady = true;
 						newName = false;
 					}else{
-						// On a mismatch, the buttons in bumpGui stay blocked for 10 frames.
+						// On a mismatch, the name added by "Started" is taken back, and the buttons in
+						// bumpGui stay blocked for 10 frames.
+						nameList.RemoveAt(nameList.Count - 1);
+						newName = false;
 						bgui.bumpStartWait = 10;
 						bumpReady = true;
 					}

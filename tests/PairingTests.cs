@@ -34,9 +34,9 @@ public class PairingTests
     public void APeerOfTheSameGameCounts_RepeatsAndOtherGamesDoNot_NextStopsPairing()
     {
         string icon = "http://127.0.0.1:" + Scene.Port + "/icon/alice.png";
-        var (gui, _) = Pairing("alice|4|" + icon + ";alice|4|" + icon + ";bob|6|" + icon);
+        var (gui, _) = Pairing("bob|6|" + icon + ";alice|4|" + icon + ";alice|4|" + icon);
         Assert.Equal(1, bumpControl.connectCount);
-        Assert.Equal("alice", (string)bumpControl.nameList[0]);
+        Assert.Equal(new[] { "alice" }, bumpControl.nameList.Cast<string>());
         Assert.Contains("alice", gui.bumpText.Text);
         Assert.Equal(icon, gui.loadIcon.ImgUrl);
         Assert.Equal(0f, gui.window.transform.position.x);
