@@ -93,7 +93,7 @@ public class testGUI : MonoBehaviour {
 		} else {
 			GUI.skin = guiSkin0_r;
 			// In reversed mode the button sits near the top right.
-			if (GUI.Button(new Rect((Screen.width - 48 * (scale) - 5) * scale, (48 * (scale) - 5) * fitScaleY, 48 * scale, 87 * fitScaleY), string.Empty)) {
+			if (GUI.Button(new Rect(Screen.width - 48 * (scale) - 5, (48 * (scale) - 5) * fitScaleY, 48 * scale, 87 * fitScaleY), string.Empty)) {
 				Application.LoadLevel("PlayListScene");
 			}
 		}

@@ -108,6 +108,18 @@ public class ARTests
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();
         Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
+
+        Scene.Env("CCZ_OS_VER", "8");
+        Screen.height = 1136;
+        Application.LoadLevel("ARScene");
+        EngineHost.Step();
+        Scene.Build<testGUI>();
+        EngineHost.Step();
+        EngineHost.Touch(440, 1136 - 130);
+        EngineHost.Step();
+        EngineHost.Release();
+        EngineHost.Step();
+        Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
     }
 
     [Fact]
