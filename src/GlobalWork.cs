@@ -8,10 +8,9 @@ using System;
 /// </summary>
 public class GlobalWork : MonoBehaviour {
 	/// <summary>
-	/// Instance field, not static, so each new copy starts with null here and keeps itself; the
-	/// else branch in Awake is reached only if this field is set before Awake runs.
+	/// Static, so a copy that a reloaded scene brings finds the first one here and destroys itself.
 	/// </summary>
-	private GlobalWork instance;
+	private static GlobalWork instance;
 
 	public bool SaveDataInit;
 

@@ -41,6 +41,10 @@ public class StartTests
         Application.LoadLevel("PlayListScene");
         EngineHost.Step();
         Assert.Same(gw, GameObject.Find("GlobalWork").GetComponent<GlobalWork>());
+        EngineHost.Make("GlobalWork").AddComponent<GlobalWork>();
+        EngineHost.Step(2);
+        Assert.Same(gw, Assert.Single(EngineHost.Components<GlobalWork>()));
+        Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
     }
 
     [Fact]

@@ -13,6 +13,12 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
+        /// <summary>As in Unity, a destroyed object equals null.</summary>
+        public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object o) => base.Equals(o);
+        public override int GetHashCode() => base.GetHashCode();
+
         /// <summary>Clones a GameObject with its components and their public field values; a component argument returns the clone's component.</summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineHost.Clone(original, position);
 

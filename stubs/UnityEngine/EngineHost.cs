@@ -43,7 +43,11 @@ namespace UnityEngine
         /// <summary>Clears the scene, kept objects too, and the input, settings and records of earlier runs.</summary>
         public static void Reset()
         {
-            foreach (var o in objects) o.destroyed = true;
+            foreach (var o in objects)
+            {
+                o.destroyed = true;
+                foreach (var c in o.components) c.destroyed = true;
+            }
             objects.Clear();
             destroyQueue.Clear();
             routines.Clear();
@@ -134,7 +138,7 @@ namespace UnityEngine
             foreach (var o in objects.ToList().Where(o => !o.prefab && !o.awake))
                 Awake(o);
             foreach (var b in Live().ToList())
-                if (!b.started && b.enabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
+                if (!b.started && b.enabled && !b.destroyed && !destroyQueue.Contains(b.gameObject)) { b.started = true; Call(b, "Start"); }
             foreach (var b in Live().ToList())
                 if (b.started && b.enabled && !b.destroyed) Call(b, "Update");
             foreach (var r in running)
