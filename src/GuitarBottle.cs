@@ -104,9 +104,9 @@ public class GuitarBottle : MonoBehaviour {
 				else {
 					accY -= 1;
 					if (accY > 2) {
-						// Snaps to orgY and ends the return once within 2 units, so the
-						// oscillation always stops.
-						if (orgY - pos.y > 2) {
+						// Snaps to orgY and ends the return once within 2 units; farther up,
+						// the speed drops to 2.
+						if (pos.y - orgY > 2) {
 							accY = 2;
 						}
 						else {

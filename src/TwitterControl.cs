@@ -219,6 +219,7 @@ public class TwitterControl : MonoBehaviour
             TWITTER_USER_SCREEN_NAME = string.Empty;
             TWITTER_USER_TOKEN = string.Empty;
             TWITTER_USER_TOKEN_SECRET = string.Empty;
+            AlertWin.indicatorClose();
             Application.LoadLevel(returnScene);
 		}
 	}
@@ -280,6 +281,7 @@ public class TwitterControl : MonoBehaviour
             TWITTER_USER_SCREEN_NAME = string.Empty;
             TWITTER_USER_TOKEN = string.Empty;
             TWITTER_USER_TOKEN_SECRET = string.Empty;
+            AlertWin.indicatorClose();
             Application.LoadLevel(returnScene);
 			tw_mode = 99;
 		}
