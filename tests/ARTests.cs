@@ -20,6 +20,15 @@ public class ARTests
         return (handler, marker, r);
     }
 
+    /// <summary>A touch at the point, released on the next frame: a click for GUI buttons.</summary>
+    static void Click(float x, float y)
+    {
+        EngineHost.Touch(x, y);
+        EngineHost.Step();
+        EngineHost.Release();
+        EngineHost.Step();
+    }
+
     [Fact]
     public void MarkerFound_TintFadesIn_OkSignAfterTwoSeconds_GuitarAfterFour()
     {
@@ -85,19 +94,13 @@ public class ARTests
             Assert.Equal(shown == "comment", gui.comment.enabled);
             Assert.Equal(shown == "comment_r", gui.comment_r.enabled);
         }
-        EngineHost.Touch(40, 800 - 650);
-        EngineHost.Step();
-        EngineHost.Release();
-        EngineHost.Step();
+        Click(40, 800 - 650);
         Assert.Equal("TitleScene", EngineHost.LoadedLevel);
 
         Scene.Env("CCZ_OS_VER", "9");
         Scene.Build<testGUI>();
         EngineHost.Step();
-        EngineHost.Touch(40, 800 - 650);
-        EngineHost.Step();
-        EngineHost.Release();
-        EngineHost.Step();
+        Click(40, 800 - 650);
         Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
 
         Scene.Build<testGUI>();
@@ -115,10 +118,7 @@ public class ARTests
         EngineHost.Step();
         Scene.Build<testGUI>();
         EngineHost.Step();
-        EngineHost.Touch(440, 1136 - 130);
-        EngineHost.Step();
-        EngineHost.Release();
-        EngineHost.Step();
+        Click(440, 1136 - 130);
         Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
     }
 
