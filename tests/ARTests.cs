@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J11 AR guitar on the QCAR stand-in: the camera reports the marker's status to the handler.
+// AR guitar on the QCAR stand-in: the camera reports the marker's status to the handler.
 public class ARTests
 {
     static (TrackableEventHandler handler, TrackableBehaviour marker, Renderer model) Ar(string osVer = null)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9 rhythm, J10 guitar, J12 jump, and the bubbles and effects they rest on; played with touches, drags and shakes.
+// Rhythm, guitar, jump, and the bubbles and effects they rest on; played with touches, drags and shakes.
 public class GameTests
 {
     static RhythmMain Rhythm(string game = "4")

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J7 home and play list.
+// Home and play list.
 public class HomeTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J19: the digit cells of the number displays.
+// The digit cells of the number displays.
 public class NumberTests
 {
     static string Show<T>(int value) where T : Component, new()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J8 pairing, through the cczplugin stand-in.
+// Pairing, through the cczplugin stand-in.
 public class PairingTests
 {
     static (bumpGui gui, bumpControl control) Pairing(string peers)

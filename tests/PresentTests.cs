@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J16 presents.
+// Presents.
 public class PresentTests
 {
     static PresentMain Presents(GlobalWork gw)

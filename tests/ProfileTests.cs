@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J5 profile and SNS link, J17 settings, J18 the Facebook test screen; Facebook through its stand-in.
+// Profile and SNS link, settings, the Facebook test screen; Facebook through its stand-in.
 public class ProfileTests
 {
     static string LocalIcon => "http://127.0.0.1:" + Scene.Port + "/icon/me.png";

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// J13 shake, J14 drink, J15 result.
+// Shake, drink, result.
 public class ResultTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J21 server calls and J4 registration, against the server stand-in.
+// Server calls and registration, against the server stand-in.
 public class ServerCallTests
 {
     /// <summary>Runs a call as a screen's coroutine until it ends.</summary>

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1 start and save data, J2 title, J3 disclaimer, J20 screen fitting and small controls.
+// Start and save data, title, disclaimer, screen fitting and small controls.
 public class StartTests
 {
     [Fact]

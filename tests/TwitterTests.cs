@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J6 Twitter login and post, and J15's sharing, against the Twitter stand-in.
+// Twitter login and post, and the result's sharing, against the Twitter stand-in.
 public class TwitterTests
 {
     static TwitterControl OAuthScene(bool autoStart)
