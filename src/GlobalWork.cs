@@ -335,8 +335,7 @@ public class GlobalWork : MonoBehaviour {
 				
 				DateTime h1h =	fab12.AddHours(-1);			// 1時間前
 				DateTime m30h = fab12.AddMinutes(-30);		// 30分前
-				// Despite the m10h name, this is 5 minutes before the start.
-				DateTime m10h = fab12.AddMinutes(-5);		// 5分前
+				DateTime m5h = fab12.AddMinutes(-5);		// 5分前
 				DateTime m1h = fab12.AddMinutes(-1);		// 1分前
 				
 				// Each reminder is set only if its time is still in the future, e.g. 20 minutes
@@ -351,7 +350,7 @@ public class GlobalWork : MonoBehaviour {
 				}
 				if (m5 == 1 ) {								// 5分前の通知が必要か
 					if (dtSpan.TotalMinutes > 5.0 ) {		// 次のスペシャルまで5分
-						string dts = m10h.ToString("yyyy/MM/dd HH:mm:ss");
+						string dts = m5h.ToString("yyyy/MM/dd HH:mm:ss");
 						AlertWin.localNotifSet(2, dts, "次のスペシャルプレイまで\n5分です");
 					}
 				}

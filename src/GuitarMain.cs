@@ -90,8 +90,8 @@ public class GuitarMain : MonoBehaviour {
 	
 		// Requires a GameObject named "GlobalWork" in the scene; int.Parse throws if GAME_ID is
 		// not numeric.
-		GameObject gw = GameObject.Find("GlobalWork");
-		GlobalWork guw = gw.GetComponent<GlobalWork>();
+		GameObject gwg = GameObject.Find("GlobalWork");
+		GlobalWork gw = gwg.GetComponent<GlobalWork>();
 
 		print ("wavwCenter = "+ WaveControl.lastWaveCenter);
 		
@@ -101,7 +101,7 @@ public class GuitarMain : MonoBehaviour {
 				GlobalWork.GreatCount++;
 				// Game ID 8 doubles every hit; otherwise the multiplier is 1 plus the SNS connect
 				// count, up to 3. E.g. GREAT with two connects = 15*3 = 45.
-				if (int.Parse(guw.GAME_ID) == 8) {
+				if (int.Parse(gw.GAME_ID) == 8) {
 					GlobalWork.Score += GreatScore*2;		// ボーナスゲームは得点２倍	
 				}
 				else if (bumpControl.connectCount < 1) {
@@ -127,7 +127,7 @@ public class GuitarMain : MonoBehaviour {
 			else {
 				Instantiate(okpref, OkGrPos , Quaternion.identity );
 				GlobalWork.OKCount++;
-				if (int.Parse(guw.GAME_ID) == 8) {
+				if (int.Parse(gw.GAME_ID) == 8) {
 					GlobalWork.Score += OkScore*2;		// ボーナスゲームは得点２倍	
 				}
 				else if (bumpControl.connectCount < 1) {

@@ -124,15 +124,15 @@ public class JumpMain : MonoBehaviour
         print(gw.RANK_S);
         // Example: RANK_S 1000, jwait -0.1, time2point 4000 gives (1000 + 40 - 400) * scr, so 640
         // at one connection and 1280 at two.
-        float tmp = ((float)(gw.RANK_S + 40 - Mathf.Abs(jwait) * time2point) * scr);
-			if (tmp <0) {
-				tmp = 0;
+        float points = ((float)(gw.RANK_S + 40 - Mathf.Abs(jwait) * time2point) * scr);
+			if (points <0) {
+				points = 0;
 			}
-			GlobalWork.Score = (int)tmp;
-            if (tmp > gw.RANK_S) {
+			GlobalWork.Score = (int)points;
+            if (points > gw.RANK_S) {
 				GlobalWork.GreatCount = 1;
 			}
-			else if (tmp > 0) {
+			else if (points > 0) {
 				GlobalWork.OKCount = 1;
 			}
 

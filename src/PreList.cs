@@ -19,11 +19,11 @@ public class PreList : MonoBehaviour {
 	
 	void Update () {
 		if (isEnable == false) {
-			Vector3 scale = new Vector3(2048, 0, 0);
-			gameObject.transform.position = scale;
+			Vector3 pos = new Vector3(2048, 0, 0);
+			gameObject.transform.position = pos;
 		} else {
-			Vector3 scale = new Vector3(0, 0, 0);
-			gameObject.transform.position = scale;
+			Vector3 pos = new Vector3(0, 0, 0);
+			gameObject.transform.position = pos;
 			if (StartAnim >= 0) {
 				if (sp0 != null) sp0.PlayAnim(StartAnim);
 				if (sp1 != null) sp1.PlayAnim(StartAnim);

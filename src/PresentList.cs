@@ -80,12 +80,12 @@ public class PresentList : MonoBehaviour {
 			}
 			
 			DateTime dtm = DateTime.Now;
-			string hmrgt = dtm.ToString("yyyyMMdd");
+			string today = dtm.ToString("yyyyMMdd");
 			// fab5 shows only on the exact date in fab5dt; fab18 shows through fab18dt inclusive,
 			// and only when SPL_RANK_S is positive.
-			if (hmrgt.CompareTo(gw.fab5dt) == 0) {
+			if (today.CompareTo(gw.fab5dt) == 0) {
 				fab5.Hide(false);
-			} else if (int.Parse(hmrgt) <= int.Parse(gw.fab18dt) && gw.SPL_RANK_S > 0) {
+			} else if (int.Parse(today) <= int.Parse(gw.fab18dt) && gw.SPL_RANK_S > 0) {
 				fab18.Hide(false);
 			}
 			

@@ -114,10 +114,10 @@ public class PresentMain : MonoBehaviour {
 		PreNumber = anum;
 		
 		DateTime dtm = DateTime.Now;
-		string hmrgt = dtm.ToString("yyyyMMdd");
+		string today = dtm.ToString("yyyyMMdd");
 		// Up to and including the deadline the preD2a page shows; after it, preD2b shows with the
 		// same animation index.
-		if (int.Parse(hmrgt) <= int.Parse(simekiri)) {
+		if (int.Parse(today) <= int.Parse(simekiri)) {
 			preD2a.isEnable = true;
 			preD2a.StartAnim = anum;
 			preD2b.isEnable = false;

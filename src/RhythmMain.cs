@@ -67,8 +67,8 @@ public class RhythmMain : MonoBehaviour {
 
 	void okScoreAdd(){
 
-		GameObject G=GameObject.Find("GlobalWork");
-		GlobalWork gw=G.GetComponent<GlobalWork>();
+		GameObject gwg=GameObject.Find("GlobalWork");
+		GlobalWork gw=gwg.GetComponent<GlobalWork>();
 
 		Instantiate(okpref, OkGrPos, Quaternion.identity);
 		GlobalWork.OKCount++;
@@ -88,10 +88,10 @@ public class RhythmMain : MonoBehaviour {
 
 	}
 
-	void grateScoreAdd(){
+	void greatScoreAdd(){
 
-		GameObject G=GameObject.Find("GlobalWork");
-		GlobalWork gw=G.GetComponent<GlobalWork>();
+		GameObject gwg=GameObject.Find("GlobalWork");
+		GlobalWork gw=gwg.GetComponent<GlobalWork>();
 
 
 		Instantiate(grpref, OkGrPos, Quaternion.identity);
@@ -116,12 +116,12 @@ public class RhythmMain : MonoBehaviour {
 	/// </summary>
 	int TimeCheck(){
 
-		GameObject G=GameObject.Find("GlobalWork");
-		GlobalWork gw=G.GetComponent<GlobalWork>();
+		GameObject gwg=GameObject.Find("GlobalWork");
+		GlobalWork gw=gwg.GetComponent<GlobalWork>();
 
 		float gap=Mathf.Abs(playTime - oldTime - JustTime);
 		if(gap<GreatTime){
-			grateScoreAdd();
+			greatScoreAdd();
 			return 2;
 		}else if(gap<OkTime){
 			okScoreAdd();
@@ -129,7 +129,7 @@ public class RhythmMain : MonoBehaviour {
 		}
 		gap=Mathf.Abs(playTime - oldTime - JustTime*2);
 		if(gap<GreatTime){
-			grateScoreAdd();
+			greatScoreAdd();
 			return 2;
 		}else if(gap<OkTime){
 			okScoreAdd();
@@ -137,7 +137,7 @@ public class RhythmMain : MonoBehaviour {
 		}
 		gap=Mathf.Abs(playTime - oldTime - JustTime*4);
 		if(gap<GreatTime){
-			grateScoreAdd();
+			greatScoreAdd();
 			return 2;
 		}else if(gap<OkTime){
 			okScoreAdd();

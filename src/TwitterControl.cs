@@ -11,7 +11,7 @@ using Twitter;
 public class TwitterControl : MonoBehaviour
 {
     public bool autoStart = false;
-	public static string	consumewKey		= "YOUR_CONSUMER_KEY";				// コンシューマーキー
+	public static string	consumerKey		= "YOUR_CONSUMER_KEY";				// コンシューマーキー
 	public static string	consumerSecret	= "YOUR_CONSUMER_SECRET";			// コンシューマーシークレット
 	private static readonly string	AuthorizationURL = "https://api.twitter.com/oauth/authorize?oauth_token={0}";	// 2. PIN取得画面を表示する
     bool pinget_mode;
@@ -60,18 +60,18 @@ public class TwitterControl : MonoBehaviour
         TWITTER_USER_TOKEN = PlayerPrefs.GetString("TWITTER_USER_TOKEN");
         TWITTER_USER_TOKEN_SECRET = PlayerPrefs.GetString("TWITTER_USER_TOKEN_SECRET");
 
-        string fate = "Toke Load ";
-        fate = fate + "\nUserId:" + TWITTER_USER_ID;
-        fate = fate + "\nScreenName:" + TWITTER_USER_SCREEN_NAME;
-        print(fate);
+        string log = "Toke Load ";
+        log = log + "\nUserId:" + TWITTER_USER_ID;
+        log = log + "\nScreenName:" + TWITTER_USER_SCREEN_NAME;
+        print(log);
     }
     
     public static void SaveDataSave()
     {
-        string fate = "Toke Save ";
-        fate = fate + "\nUserId:" + TWITTER_USER_ID;
-        fate = fate + "\nScreenName:" + TWITTER_USER_SCREEN_NAME;
-        print(fate);
+        string log = "Toke Save ";
+        log = log + "\nUserId:" + TWITTER_USER_ID;
+        log = log + "\nScreenName:" + TWITTER_USER_SCREEN_NAME;
+        print(log);
 
         PlayerPrefs.SetString("TWITTER_USER_ID", TWITTER_USER_ID);
         PlayerPrefs.SetString("TWITTER_USER_SCREEN_NAME", TWITTER_USER_SCREEN_NAME);
@@ -94,10 +94,10 @@ public class TwitterControl : MonoBehaviour
         m_AccessTokenResponse.Token = TWITTER_USER_TOKEN;
         m_AccessTokenResponse.TokenSecret = TWITTER_USER_TOKEN_SECRET;
 
-        string fate = "Load";
-        fate = fate + "\nUserId:" + m_AccessTokenResponse.UserId;
-        fate = fate + "\nScreenName:" + m_AccessTokenResponse.ScreenName;
-        print(fate);
+        string log = "Load";
+        log = log + "\nUserId:" + m_AccessTokenResponse.UserId;
+        log = log + "\nScreenName:" + m_AccessTokenResponse.ScreenName;
+        print(log);
         
 		if(autoStart)
 		{
@@ -172,8 +172,8 @@ public class TwitterControl : MonoBehaviour
 
     public void TwitterAuthStart()
     {
-        print("ConsumewKey : " + consumewKey);
-        StartCoroutine(API.GetRequestToken(consumewKey, consumerSecret, new RequestTokenCallback(OnRequestTokenCallback)));
+        print("ConsumewKey : " + consumerKey);
+        StartCoroutine(API.GetRequestToken(consumerKey, consumerSecret, new RequestTokenCallback(OnRequestTokenCallback)));
         // Update does nothing in state 1 until pinget_mode is set, so it does not matter when the
         // callback returns.
         tw_mode = 1;
@@ -228,7 +228,7 @@ public class TwitterControl : MonoBehaviour
 	{
 		print("GAT pin = " + m_PIN);
 		// Needs m_RequestTokenResponse from a successful OnRequestTokenCallback.
-		StartCoroutine(API.GetAccessToken(consumewKey, consumerSecret, m_RequestTokenResponse.Token, m_PIN, new AccessTokenCallback(OnAccessTokenCallback)));
+		StartCoroutine(API.GetAccessToken(consumerKey, consumerSecret, m_RequestTokenResponse.Token, m_PIN, new AccessTokenCallback(OnAccessTokenCallback)));
 		tw_mode = 3;
 	}
 
@@ -238,10 +238,10 @@ public class TwitterControl : MonoBehaviour
 		if (success)
 		{
             m_AccessTokenResponse = response;
-			string fate = "OnAccessTokenCallback-succeeded";
-            fate = fate + "\nUserId:" + m_AccessTokenResponse.UserId;
-            fate = fate + "\nScreenName:" + m_AccessTokenResponse.ScreenName;
-            print(fate);
+			string log = "OnAccessTokenCallback-succeeded";
+            log = log + "\nUserId:" + m_AccessTokenResponse.UserId;
+            log = log + "\nScreenName:" + m_AccessTokenResponse.ScreenName;
+            print(log);
 
             // The statics are filled first because SaveDataSave persists the statics, not the
             // response.
@@ -271,7 +271,7 @@ public class TwitterControl : MonoBehaviour
 			Application.LoadLevel(returnScene);
 
 			tw_mode = 4;
-            StartCoroutine(API.TwitterLogout(consumewKey, consumerSecret, m_AccessTokenResponse));
+            StartCoroutine(API.TwitterLogout(consumerKey, consumerSecret, m_AccessTokenResponse));
 		}
 		else
 		{
@@ -297,7 +297,7 @@ public class TwitterControl : MonoBehaviour
         m_AccessTokenResponse.Token = TWITTER_USER_TOKEN;
         m_AccessTokenResponse.TokenSecret = TWITTER_USER_TOKEN_SECRET;
 
-        StartCoroutine(API.PostTweet(m_Tweet, consumewKey, consumerSecret, m_AccessTokenResponse, new PostTweetCallback(OnPostTweet)));
+        StartCoroutine(API.PostTweet(m_Tweet, consumerKey, consumerSecret, m_AccessTokenResponse, new PostTweetCallback(OnPostTweet)));
         tw_mode = 5;
 	}
 

@@ -58,7 +58,7 @@ public class bumpControl:MonoBehaviour{
 			}else if(msg.Substring(0,7).CompareTo("Started") == 0){
 				string aitenname = msg.Substring(8);
 				DeleRecv = aitenname;
-				bool na = false;
+				bool known = false;
 				
 				newName = true;
 				
@@ -66,13 +66,13 @@ public class bumpControl:MonoBehaviour{
 				// MsgRecv adds no connection.
 				for(int i = 0; i < nameList.Count; i++){
 					if(aitenname.CompareTo((string)nameList[i]) == 0){
-						na = true;
+						known = true;
 						newName = false;
 						break;
 					}
 				}
 				
-				if(!na){
+				if(!known){
 					nameList.Add(aitenname);
 				}
 				

@@ -530,8 +530,8 @@ public class GetStatus : MonoBehaviour {
                 if(respons.CompareTo("0")==0){
                     gw.SYVELIO_Z = int.Parse(node_data.GetValue("syvelio_g>0>_text"));
                     print("syvelio_z. "+gw.NEXT_ML);
-                    int getcokag = int.Parse(node_data.GetValue("get_syvelio_g>0>_text"));
-                    print("get park g. "+getcokag);
+                    int get_syvelio_g = int.Parse(node_data.GetValue("get_syvelio_g>0>_text"));
+                    print("get park g. "+get_syvelio_g);
 
                     gw.NET_ERROR = false;
                 } else {

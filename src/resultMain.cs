@@ -198,7 +198,7 @@ public class resultMain : MonoBehaviour {
 				TwitterControl.m_AccessTokenResponse.ScreenName = TwitterControl.TWITTER_USER_SCREEN_NAME;
 				TwitterControl.m_AccessTokenResponse.Token = TwitterControl.TWITTER_USER_TOKEN;
 				TwitterControl.m_AccessTokenResponse.TokenSecret = TwitterControl.TWITTER_USER_TOKEN_SECRET;
-				StartCoroutine(Twitter.API.PostTweet(gw.SNS_MSG0 + GlobalWork.Score + gw.SNS_MSG1,TwitterControl.consumewKey,TwitterControl.consumerSecret,TwitterControl.m_AccessTokenResponse,new Twitter.PostTweetCallback(OnPostTweet)));
+				StartCoroutine(Twitter.API.PostTweet(gw.SNS_MSG0 + GlobalWork.Score + gw.SNS_MSG1,TwitterControl.consumerKey,TwitterControl.consumerSecret,TwitterControl.m_AccessTokenResponse,new Twitter.PostTweetCallback(OnPostTweet)));
 				
 			}
 		}else{

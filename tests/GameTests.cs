@@ -59,7 +59,7 @@ public class GameTests
         {
             var rm = Rhythm(game);
             bumpControl.connectCount = peers;
-            rm.gameObject.SendMessage("grateScoreAdd");
+            rm.gameObject.SendMessage("greatScoreAdd");
             rm.gameObject.SendMessage("okScoreAdd");
             Assert.Equal(great + ok, GlobalWork.Score);
             Assert.NotNull(GameObject.Find("grpref(Clone)"));
