@@ -48,9 +48,7 @@ public class AwaMove2 : MonoBehaviour {
 			// Requires a Coke on the parent; gives back this bubble's slot in its awaCount.
 			if (y >= -24) {		// 泡管理システムで消してしまう場合、この行は不要
 				Coke cok = transform.parent.GetComponent<Coke>();
-				int countDown = cok.awaCount;
-				countDown--;
-				cok.awaCount = countDown;
+				cok.awaCount--;
 				Destroy(this.gameObject);
 			}
 		}

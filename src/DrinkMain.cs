@@ -42,8 +42,6 @@ public class DrinkMain : MonoBehaviour {
 	/// 
 	public void GoNext() {
 		if (pushing) {
-			GameObject gw_go = GameObject.Find("GlobalWork");
-			GlobalWork gw = gw_go.GetComponent<GlobalWork>();
 			pushing = false;
 		}
 	}

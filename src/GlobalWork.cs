@@ -301,8 +301,7 @@ public class GlobalWork : MonoBehaviour {
 	    while (true) {
 			string dt_str = next_fab12.ToString("yyyyMMdd");	
 			if (int.Parse(now_dt) < int.Parse(dt_str)) {
-				TimeSpan dtSpan = next_fab12.Subtract(dt_now);
-				return dtSpan;
+				return next_fab12.Subtract(dt_now);
 			}	
 			next_fab12 = next_fab12.AddDays(7);					// 7日ずつスライド
 		}

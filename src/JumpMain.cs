@@ -40,8 +40,6 @@ public class JumpMain : MonoBehaviour
 
     void Start()
     {
-		GameObject obj = GameObject.Find("GlobalWork");
-        GlobalWork gw = obj.GetComponent<GlobalWork>();
         GlobalWork.OKCount = 0;
         GlobalWork.GreatCount = 0;
         GlobalWork.Score = 0;
@@ -124,7 +122,7 @@ public class JumpMain : MonoBehaviour
         print(gw.RANK_S);
         // Example: RANK_S 1000, jwait -0.1, time2point 4000 gives (1000 + 40 - 400) * scr, so 640
         // at one connection and 1280 at two.
-        float points = ((float)(gw.RANK_S + 40 - Mathf.Abs(jwait) * time2point) * scr);
+        float points = (gw.RANK_S + 40 - Mathf.Abs(jwait) * time2point) * scr;
 			if (points <0) {
 				points = 0;
 			}

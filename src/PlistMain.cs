@@ -169,8 +169,6 @@ public class PlistMain : MonoBehaviour
 
 	public void arStart()
 	{
-		GameObject obj = GameObject.Find("GlobalWork");
-		GlobalWork gw = obj.GetComponent<GlobalWork>();
 		PlayList.isEnable = false;
 		Nomal.isEnable = false;
 		HomeTop.isEnable = false;

@@ -116,9 +116,6 @@ public class RhythmMain : MonoBehaviour {
 	/// </summary>
 	int TimeCheck(){
 
-		GameObject gwg=GameObject.Find("GlobalWork");
-		GlobalWork gw=gwg.GetComponent<GlobalWork>();
-
 		float gap=Mathf.Abs(playTime - oldTime - JustTime);
 		if(gap<GreatTime){
 			greatScoreAdd();

@@ -91,9 +91,6 @@ public class SettingMain : MonoBehaviour {
 	}
 
 	private void fbChange() {
-		GameObject globalwork_obj = GameObject.Find("GlobalWork");
-		GlobalWork g_work = globalwork_obj.GetComponent<GlobalWork>();
-
 		print(btnfb.StateNum);
 
 		// Choosing Facebook clears any Twitter link, because only one SNS can be active.
@@ -310,7 +307,7 @@ public class SettingMain : MonoBehaviour {
 			facebookmewait--;
 			if(facebookmewait <= 0) {
 				facebookmewait = -1;
-				StartCoroutine(g_work._facebook.Request("me", (System.Collections.Generic.Dictionary<string, string>) null, "GET"));
+				StartCoroutine(g_work._facebook.Request("me", null, "GET"));
 			}
 		}
 		

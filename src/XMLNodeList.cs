@@ -9,8 +9,7 @@ public class XMLNodeList : ArrayList {
 	/// Throws when the list is empty. Returns the last element.
 	/// </summary>
 	public XMLNode Pop() {
-		XMLNode v_node = null;
-		v_node = (XMLNode)this[Count - 1];
+		XMLNode v_node = (XMLNode)this[Count - 1];
 		Remove(v_node);
 		return v_node;
 	}

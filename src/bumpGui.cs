@@ -84,9 +84,9 @@ public class bumpGui:MonoBehaviour
 		if(connectCount < bumpControl.connectCount){
 			// GAME_ID 5 gets the text without a line break.
 			if(int.Parse(gw.GAME_ID) != 5){
-				bumpText.Text = "" + (string)bumpControl.nameList[connectCount]+"と\nセッション！";
+				bumpText.Text = bumpControl.nameList[connectCount]+"と\nセッション！";
 			}else{
-				bumpText.Text = "" + (string)bumpControl.nameList[connectCount]+"とセッション！";
+				bumpText.Text = bumpControl.nameList[connectCount]+"とセッション！";
 			}
 			
 			if(loadIcon != null){

@@ -30,13 +30,10 @@ public class kanpaiResult : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		GameObject globalwork_obj = GameObject.Find("GlobalWork");
-		GlobalWork g_work = globalwork_obj.GetComponent<GlobalWork>();
-
 		if(bumpControl.connectCount > 0 && iconWait > 0) {
 			iconWait--;
 			if(iconWait == 0) {
-				print("************ ICON URL = " + (string) bumpControl.iurlList[0]);
+				print("************ ICON URL = " + bumpControl.iurlList[0]);
 				StartCoroutine(loadIcon.LoadIcon((string)bumpControl.iurlList[0]));
 			}
 		}

@@ -27,12 +27,12 @@ public class testGUI : MonoBehaviour {
 			reversFlag = false;
 		} else reversFlag = true;
 		
-		float physicsAspect = (float) Screen.width / (float) Screen.height;
-		float fitScaleY = ((float) Screen.height / (float) 800);
+		float physicsAspect = (float) Screen.width / Screen.height;
+		float fitScaleY = ((float) Screen.height / 800);
 		
 		// The base is 800 px of screen height; scale is further reduced, so at 1000 px it is 1.25
 		// * 0.75 = 0.9375.
-		float scale = ((float) Screen.height / (float) 800);
+		float scale = ((float) Screen.height / 800);
 		if (reversFlag == true) {
 			// 180 ゲーム画面 逆位置
 			if (Screen.height > 820) {
@@ -80,10 +80,10 @@ public class testGUI : MonoBehaviour {
 
 	void OnGUI() {
 				
-		float physicsAspect = (float) Screen.width / (float) Screen.height;
+		float physicsAspect = (float) Screen.width / Screen.height;
 		// The 0.9 here is not used in Start, so buttons and textures scale differently.
-		float fitScaleY = ((float) Screen.height / (float) 800) * 0.9f;
-		float scale = ((float) Screen.height / (float) 800);
+		float fitScaleY = ((float) Screen.height / 800) * 0.9f;
+		float scale = ((float) Screen.height / 800);
 		
 		if (reversFlag == false) {
 			GUI.skin = guiSkin0;
