@@ -236,7 +236,7 @@ public class GlobalWork : MonoBehaviour {
         NOTIF_1M = PlayerPrefs.GetInt("NOTIF_1M");
 	}
 	/// <summary>
-	/// Writes every key LoadData reads, but no PlayerPrefs.Save call is made here, so flushing to
+	/// Writes every key SaveDataLoad reads, but no PlayerPrefs.Save call is made here, so flushing to
 	/// disk is left to Unity.
 	/// </summary>
 	public void SaveDataSave() {
