@@ -20,15 +20,6 @@ public class ARTests
         return (handler, marker, r);
     }
 
-    /// <summary>A touch at the point, released on the next frame: a click for GUI buttons.</summary>
-    static void Click(float x, float y)
-    {
-        EngineHost.Touch(x, y);
-        EngineHost.Step();
-        EngineHost.Release();
-        EngineHost.Step();
-    }
-
     [Fact]
     public void MarkerFound_TintFadesIn_OkSignAfterTwoSeconds_GuitarAfterFour()
     {
@@ -94,13 +85,13 @@ public class ARTests
             Assert.Equal(shown == "comment", gui.comment.enabled);
             Assert.Equal(shown == "comment_r", gui.comment_r.enabled);
         }
-        Click(40, 800 - 650);
+        Scene.Click(40, 800 - 650);
         Assert.Equal("TitleScene", EngineHost.LoadedLevel);
 
         Scene.Env("CCZ_OS_VER", "9");
         Scene.Build<testGUI>();
         EngineHost.Step();
-        Click(40, 800 - 650);
+        Scene.Click(40, 800 - 650);
         Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
 
         Scene.Build<testGUI>();
@@ -118,7 +109,7 @@ public class ARTests
         EngineHost.Step();
         Scene.Build<testGUI>();
         EngineHost.Step();
-        Click(440, 1136 - 130);
+        Scene.Click(440, 1136 - 130);
         Assert.Equal("PlayListScene", EngineHost.LoadedLevel);
     }
 

@@ -212,10 +212,8 @@ public class ProfileTests
         EngineHost.Step();
         void Click(float guiY)
         {
-            EngineHost.Touch(320, Screen.height - guiY);
-            EngineHost.Step();
-            EngineHost.Release();
-            EngineHost.Step(3);
+            Scene.Click(320, Screen.height - guiY);
+            EngineHost.Step(2);
         }
         var fb = Facebook.GetFacebook();
         Click(364);

@@ -134,6 +134,15 @@ public static class Scene
         }).ToArray());
     }
 
+    /// <summary>A touch at the point, released on the next frame: a click for GUI buttons.</summary>
+    public static void Click(float x, float y)
+    {
+        EngineHost.Touch(x, y);
+        EngineHost.Step();
+        EngineHost.Release();
+        EngineHost.Step();
+    }
+
     public static AudioClip Clip(float seconds) => new AudioClip { length = seconds };
 
     /// <summary>Steps until no request of GetStatus or applyApp is running (the server answers).</summary>
