@@ -111,15 +111,7 @@ namespace Twitter
 		/// </summary>
 		public static string Encode(string value)
 		{
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in Encoding.UTF8.GetBytes(value)) {
-				if ((b >= 'A' && b <= 'Z') || (b >= 'a' && b <= 'z') || (b >= '0' && b <= '9') || b == '-' || b == '.' || b == '_' || b == '~') {
-					sb.Append((char)b);
-				} else {
-					sb.Append('%').Append(b.ToString("X2"));
-				}
-			}
-			return sb.ToString();
+			return Uri.EscapeDataString(value);
 		}
 
 		private static WWW Send(string path, string consumerKey, string consumerSecret, string token, string tokenSecret, Dictionary<string, string> oauth, Dictionary<string, string> body)
