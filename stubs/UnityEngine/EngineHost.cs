@@ -43,12 +43,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, kept objects too, and the input, settings and records of earlier runs.</summary>
         public static void Reset()
         {
-            foreach (var o in objects)
-            {
-                o.destroyed = true;
-                foreach (var c in o.components) c.destroyed = true;
-            }
-            objects.Clear();
+            foreach (var o in objects.ToList()) Remove(o);
             destroyQueue.Clear();
             routines.Clear();
             messages.Clear();
