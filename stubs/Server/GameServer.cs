@@ -103,11 +103,9 @@ public class GameServer
     {
         var sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><data><response_code>" + code + "</response_code>");
         foreach (var (name, value) in fields)
-            sb.Append('<').Append(name).Append('>').Append(SecurityElement(value)).Append("</").Append(name).Append('>');
+            sb.Append('<').Append(name).Append('>').Append(System.Security.SecurityElement.Escape(value.ToString())).Append("</").Append(name).Append('>');
         return sb.Append("</data>").ToString();
     }
-
-    static string SecurityElement(object value) => System.Security.SecurityElement.Escape(value.ToString());
 
     string Game(string call, System.Collections.Specialized.NameValueCollection q)
     {
